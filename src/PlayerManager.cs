@@ -15,6 +15,15 @@ public class PlayerManager
 	private static string playerUnlockedOutfits = "0:1, 1:1, 2:0, 3:0, 4:0";
 	private static string playerUnlockedSkills = "1:1, 2:1, 3:0, 4:0, 5:0";
 
+	// Upgrade ids, as the upgrade buttons are numbered
+	public const byte UPGRADE1 = 1;
+	public const byte UPGRADE2 = 2;
+	public const byte UPGRADE3 = 3;
+	public const byte UPGRADE4 = 4;
+	public const byte UPGRADE5 = 5;
+	public const byte UPGRADE6 = 6;
+	public const byte UPGRADE7 = 7;
+
 	public static void InitPlayerManager()
 	{
 		// Loaded values bypass the setters; defaults go through the setters so they are also
@@ -121,12 +130,12 @@ public class PlayerManager
 		}
 	}
 
-	private static string convertToString(Dictionary<byte,byte> value) {
+	internal static string convertToString(Dictionary<byte,byte> value) {
 		String valueString = String.Join(", ", value.Select(m => m.Key + ":" + m.Value).ToArray());
 		return valueString;
 	}
 
-	private static Dictionary<byte,byte> convertToDictionary(String value) {
+	internal static Dictionary<byte,byte> convertToDictionary(String value) {
 		// Duplicate keys make ToDictionary throw; an empty string also fails because the single
 		// empty entry cannot convert.
 		Dictionary<byte,byte> dict = value.Split(new[] { ',' }).Select(p => p.Trim().Split(new[] { ':' })).ToDictionary(p => Convert.ToByte(p[0]), p => Convert.ToByte(p[1]));

@@ -15,9 +15,8 @@ public class SkillController : MonoBehaviour {
 
 	// Update the movement of the skill ball
 	public void updateMovement () {
-		// Translate works in local space by default, so passing the world-space right vector turns
-		// the path twice on rotated objects.
-		transform.Translate(transform.right * Time.deltaTime * speed);
+		// Translate works in local space, so the skill moves along its own right.
+		transform.Translate(Vector3.right * Time.deltaTime * speed);
 	}
 
 	/// <summary>
