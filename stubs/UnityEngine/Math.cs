@@ -19,7 +19,7 @@ namespace UnityEngine
             return d < 1e-15f ? 0 : (float)(Math.Acos(Math.Clamp((from.x * to.x + from.y * to.y) / d, -1f, 1f)) * Mathf.Rad2Deg);
         }
 
-        public override string ToString() => $"({x:0.##}, {y:0.##})";
+        public override string ToString() => $"({x + 0f:0.##}, {y + 0f:0.##})";
     }
 
     public struct Vector3
