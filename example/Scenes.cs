@@ -178,7 +178,7 @@ namespace Example
             level.WizardOutfitSprite.AddComponent<SpriteRenderer>();
             level.WizardOutfitSpriteDead = Obj("WizardOutfitSpriteDead", castle, -8, 1);
             level.WizardOutfitSpriteDead.AddComponent<SpriteRenderer>();
-            player.skillSpawnPoint = Obj("skillSpawnPoint", castle, -6, 1);
+            player.skillSpawnPoint = Obj("skillSpawnPoint", castle, -5.5f, 1);
 
             level.EnemyCastle = Obj("EnemyCastle", null, 20, 0);
             level.EnemyCastle.AddComponent<SpriteRenderer>().sprite = Art("Castles/enemy_castle");
