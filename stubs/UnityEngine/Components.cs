@@ -113,7 +113,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Values[key] = value.ToString();
         public static void SetString(string key, string value) => Values[key] = value;
         public static void Save() => File.WriteAllLines(FilePath, Values.Select(p => p.Key + "=" + p.Value));
-        public static void DeleteAll() => Values.Clear();
     }
 
     public static class Input

@@ -1,9 +1,7 @@
 // Stand-in for the Unity engine: objects, components, the transform tree and messages.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
