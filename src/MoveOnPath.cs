@@ -227,9 +227,7 @@ public class MoveOnPath : MonoBehaviour {
 	}
 
 	public void SetPathName(string s) {
-		// PathName is read before it is overwritten with s, so the path found is the one named by
-		// the previously set PathName, not the argument.
-		PathToFollow = GameObject.Find(PathName).GetComponent<EditorPathScript>();
+		PathToFollow = GameObject.Find(s).GetComponent<EditorPathScript>();
 		lastPosition = transform.position;
 		PathName = s;
 		this.missileEnabled = true;

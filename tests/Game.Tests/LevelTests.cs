@@ -74,6 +74,11 @@ namespace Game.Tests
                 Assert.True(Vector3.Distance(rocket.transform.right, gap * (1 / gap.magnitude)) < 0.05f);
                 Assert.True(Vector3.Distance(rocket.transform.position, move.PathToFollow.transform.position) > 3);
             }
+
+            var first = Rockets()[0].GetComponent<MoveOnPath>();
+            string other = first.PathName == "Path_1" ? "Path_2" : "Path_1";
+            first.SetPathName(other);
+            Assert.Equal(other, first.PathToFollow.name);
         }
 
         [Fact]
