@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 using System.Collections.Generic;
 
 public class LevelManager : MonoBehaviour {
@@ -74,10 +73,8 @@ public class LevelManager : MonoBehaviour {
 		// nothing.
 		if (AmountOfRockets > 0) {
 			AmountOfRockets -= 1;
-			GameObject missile = (GameObject)Instantiate(MissilePrefab);
+			Instantiate(MissilePrefab);
 		}
-
-		return;
 	}
 
 	void CheckIfWon() {
@@ -142,7 +139,7 @@ public class LevelManager : MonoBehaviour {
 				}
 
 				//Report score to google
-				GoogleServices.SendMessage ("reportScore", Convert.ToInt32(GameObject.FindGameObjectWithTag ("Scripts").GetComponent<Player> ().LevelScore));
+				GoogleServices.SendMessage ("reportScore", GameObject.FindGameObjectWithTag ("Scripts").GetComponent<Player> ().LevelScore);
 			}
 		}
 	}

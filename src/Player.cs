@@ -24,7 +24,7 @@ public class Player : MonoBehaviour {
 			// Clicks at or below y = -3 in world space never fire.
 			if (mousePos.y > -3) {
 				GameObject skill;
-				skill = (GameObject)Instantiate(skillPrefab, skillSpawnPoint.transform.position, Quaternion.Euler(0f, 0f, AngleBetweenVector2(skillSpawnPoint.transform.position, mousePos)));
+				skill = Instantiate(skillPrefab, skillSpawnPoint.transform.position, Quaternion.Euler(0f, 0f, AngleBetweenVector2(skillSpawnPoint.transform.position, mousePos)));
 				spawnSkill(mousePos, skill);
 			}
 		}

@@ -131,14 +131,12 @@ public class PlayerManager
 	}
 
 	internal static string convertToString(Dictionary<byte,byte> value) {
-		String valueString = String.Join(", ", value.Select(m => m.Key + ":" + m.Value).ToArray());
-		return valueString;
+		return String.Join(", ", value.Select(m => m.Key + ":" + m.Value).ToArray());
 	}
 
 	internal static Dictionary<byte,byte> convertToDictionary(String value) {
 		// Duplicate keys make ToDictionary throw; an empty string also fails because the single
 		// empty entry cannot convert.
-		Dictionary<byte,byte> dict = value.Split(new[] { ',' }).Select(p => p.Trim().Split(new[] { ':' })).ToDictionary(p => Convert.ToByte(p[0]), p => Convert.ToByte(p[1]));
-		return dict;
+		return value.Split(new[] { ',' }).Select(p => p.Trim().Split(new[] { ':' })).ToDictionary(p => Convert.ToByte(p[0]), p => Convert.ToByte(p[1]));
 	}
 }
