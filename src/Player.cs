@@ -41,7 +41,7 @@ public class Player : MonoBehaviour {
 
 				// Upgrade slots 3..7 map to skills 1..5; an active upgrade grows the skill by half
 				// its scale, e.g. 1.0 becomes 1.5.
-				if (PlayerManager.PLAYERUPGRADES[3] == 1) {
+				if (PlayerManager.PLAYERUPGRADES[PlayerManager.UPGRADE3] == 1) {
 					skill.gameObject.transform.localScale += new Vector3(skill.transform.localScale.x * 0.5f, skill.transform.localScale.y * 0.5f, 0f);
 				}
 
@@ -50,7 +50,7 @@ public class Player : MonoBehaviour {
 				skill.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Animations/Skill Animations/Wind/111");
 				skill.GetComponent<Animator>().runtimeAnimatorController = Resources.Load ("Animations/Skill Animations/Wind/111_controller") as RuntimeAnimatorController;
 
-				if (PlayerManager.PLAYERUPGRADES[4] == 1) {
+				if (PlayerManager.PLAYERUPGRADES[PlayerManager.UPGRADE4] == 1) {
 					skill.gameObject.transform.localScale += new Vector3(skill.transform.localScale.x * 0.5f, skill.transform.localScale.y * 0.5f, 0f);
 				}
 
@@ -59,7 +59,7 @@ public class Player : MonoBehaviour {
 				skill.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Animations/Skill Animations/Lightning/li1");
 				skill.GetComponent<Animator>().runtimeAnimatorController = Resources.Load ("Animations/Skill Animations/Lightning/li1_controller") as RuntimeAnimatorController;
 				
-				if (PlayerManager.PLAYERUPGRADES[5] == 1) {
+				if (PlayerManager.PLAYERUPGRADES[PlayerManager.UPGRADE5] == 1) {
 					skill.gameObject.transform.localScale += new Vector3(skill.transform.localScale.x * 0.5f, skill.transform.localScale.y * 0.5f, 0f);
 				}
 
@@ -68,7 +68,7 @@ public class Player : MonoBehaviour {
 				skill.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Animations/Skill Animations/Water/water1");
 				skill.GetComponent<Animator>().runtimeAnimatorController = Resources.Load ("Animations/Skill Animations/Water/water1_controller") as RuntimeAnimatorController;
 				
-				if (PlayerManager.PLAYERUPGRADES[6] == 1) {
+				if (PlayerManager.PLAYERUPGRADES[PlayerManager.UPGRADE6] == 1) {
 					skill.gameObject.transform.localScale += new Vector3(skill.transform.localScale.x * 0.5f, skill.transform.localScale.y * 0.5f, 0f);
 				}
 
@@ -77,7 +77,7 @@ public class Player : MonoBehaviour {
 				skill.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Animations/Skill Animations/Fire/flam1");
 				skill.GetComponent<Animator>().runtimeAnimatorController = Resources.Load ("Animations/Skill Animations/Fire/flam1_controller") as RuntimeAnimatorController;
 				
-				if (PlayerManager.PLAYERUPGRADES[7] == 1) {
+				if (PlayerManager.PLAYERUPGRADES[PlayerManager.UPGRADE7] == 1) {
 					skill.gameObject.transform.localScale += new Vector3(skill.transform.localScale.x * 0.5f, skill.transform.localScale.y * 0.5f, 0f);
 				}
 
