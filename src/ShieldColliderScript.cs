@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class ShieldColliderScript : MonoBehaviour {
 	
-	public ShieldColliderScript () {
-		
-	}
-	
 	/// <summary>
 	/// A "target" tag sends -1; anything else must carry a SkillController, or GetComponent returns
 	/// null and reading abilityType throws.
