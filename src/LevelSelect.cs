@@ -48,7 +48,7 @@ public class LevelSelect : MonoBehaviour {
         // scene sets stays in place unless a completion flag overrides it.
         setLevelBackground();
         setLevelButtons();
-        hideButtons();
+        showButtons();
     }
 	
 	// Update is called once per frame
@@ -183,11 +183,11 @@ public class LevelSelect : MonoBehaviour {
     }
 
     /// <summary>
-    /// Despite the name, this only activates buttons and never hides them. Flag 5 shows buttons
+    /// This only activates buttons and never hides them. Flag 5 shows buttons
     /// 6-10, flag 10 shows 11-15 and flag 15 shows 16-20. Each check is independent, so a group
     /// appears whenever its own flag is set, whatever the earlier flags hold.
     /// </summary>
-    public void hideButtons() 
+    public void showButtons() 
     {
         if (GameManager.COMPLETEDLEVELS[15] == 1) 
         {
@@ -221,24 +221,24 @@ public class LevelSelect : MonoBehaviour {
     public void setLevelBackground() 
     {
 
-        // i marks that a background was already chosen. Tiers are checked from highest to lowest,
-        // so only the furthest tier applies. For example, flags 10 and 5 both set give
-        // background_levelselect_3. With none set, the scene's own background stays.
-        int i = 0;
+        // backgroundChosen marks that a background was already chosen. Tiers are checked from
+        // highest to lowest, so only the furthest tier applies. For example, flags 10 and 5 both
+        // set give background_levelselect_3. With none set, the scene's own background stays.
+        int backgroundChosen = 0;
 
         if (GameManager.COMPLETEDLEVELS[15] == 1)
         {
             levelBackground.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Backgrounds/Level Select Backgrounds/background_levelselect_4");
-            i = 1;
+            backgroundChosen = 1;
         }
 
-        if (GameManager.COMPLETEDLEVELS[10] == 1 && i == 0)
+        if (GameManager.COMPLETEDLEVELS[10] == 1 && backgroundChosen == 0)
         {
             levelBackground.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Backgrounds/Level Select Backgrounds/background_levelselect_3");
-            i = 1;
+            backgroundChosen = 1;
         }
 
-        if (GameManager.COMPLETEDLEVELS[5] == 1 && i == 0)
+        if (GameManager.COMPLETEDLEVELS[5] == 1 && backgroundChosen == 0)
         {
             levelBackground.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Backgrounds/Level Select Backgrounds/background_levelselect_2");
         }
