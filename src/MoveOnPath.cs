@@ -243,8 +243,8 @@ public class MoveOnPath : MonoBehaviour {
 			Vector3 differenceVector = PathToFollow.path_objs[CurrentWayPointIndex].position - transform.position;
 			// Faces the next waypoint; Slerp with deltaTime*RotationSpeed eases toward it rather
 			// than snapping.
-			float atan2 = Mathf.Atan2(differenceVector.y, differenceVector.x) * Mathf.Rad2Deg;
-			Quaternion rotation = Quaternion.AngleAxis(atan2, Vector3.forward);
+			float angle = Mathf.Atan2(differenceVector.y, differenceVector.x) * Mathf.Rad2Deg;
+			Quaternion rotation = Quaternion.AngleAxis(angle, Vector3.forward);
 
 			transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime * RotationSpeed);
 
